@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class YesExit : MonoBehaviour
+{
+	private Vector3 originalSize;
+
+	private void Start()
+	{
+		originalSize = base.transform.localScale;
+	}
+
+	private void OnMouseDown()
+	{
+		base.transform.localScale *= 0.9f;
+	}
+
+	private void OnMouseUp()
+	{
+		base.transform.localScale = originalSize;
+		GetComponent<AudioFromAnim>().PlayAudioSFX(0, 1f);
+		// The click sound may be cut short, since the app quits at once; Application.Quit does
+		// nothing in the editor.
+		Application.Quit();
+	}
+}
