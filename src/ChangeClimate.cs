@@ -4,8 +4,6 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.SceneManagement;
 using VoxelBusters.NativePlugins;
-using VoxelBusters.NativePlugins.UI;
-using UnityEngine.Purchasing;
 
 /// <summary>
 /// Rewarded-ad button that rolls a new weather from the current one and stores it in

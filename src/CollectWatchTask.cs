@@ -8,8 +8,6 @@ using UnityEngine.UI;
 using UnityEngine.Advertisements;
 using UnityEngine.SceneManagement;
 using VoxelBusters.NativePlugins;
-using VoxelBusters.NativePlugins.UI;
-using UnityEngine.Purchasing;
 using Random=UnityEngine.Random;
 
 /// <summary>

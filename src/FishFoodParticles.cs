@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using UnityEngine;
-using UnityEngine.Purchasing;
 
 /// <summary>
 /// Tapping empty water drops fish food, which speeds up a waiting cat and counts toward task 4.

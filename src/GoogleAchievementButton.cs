@@ -1,6 +1,5 @@
 using UnityEngine;
 using VoxelBusters.NativePlugins;
-using VoxelBusters.Utility;
 
 /// <summary>
 /// Button that signs in if needed, reports reached achievements and opens the achievements screen.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using VoxelBusters.Utility;
 /// <summary>
 /// Sign-in toggle that shows a colour material when connected and a grayscale one otherwise.
 /// </summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using VoxelBusters.NativePlugins;
-using VoxelBusters.Utility;
 /// <summary>
 /// Button that opens the all-time leaderboard, signing in first if needed.
 /// </summary>

@@ -2,18 +2,11 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityEngine.Advertisements;
-using UnityEngine.EventSystems;
-using ChartboostSDK;
-using EasyMobile;
-using UnityEngine.Purchasing;
 using System.Linq;
 using System.Text;
-using GameAnalyticsSDK;
-using VoxelBusters.NativePlugins.Internal;
 using VoxelBusters.NativePlugins;
 
 

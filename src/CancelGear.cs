@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CancelGear : MonoBehaviour
+{
+    public int SlotCat;
+}

@@ -1,0 +1,28 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// Closes the task banner and gives the main menu its colliders back.
+/// </summary>
+public class CancelTask : MonoBehaviour
+{
+    public GameObject mainMenu;
+    public Animator fadeTask;
+
+    public IEnumerator DeactivateBanner()
+    {
+        foreach (Collider2D col in transform.parent.GetComponentsInChildren<Collider2D>())
+        {
+            col.enabled = false;
+        }
+        fadeTask.SetBool("Fade", false);
+        transform.parent.GetComponent<Animator>().SetBool("Grow", false);
+        yield return new WaitForSeconds(0.3f);
+        foreach (Collider2D col in mainMenu.GetComponentsInChildren<Collider2D>())
+        {
+            col.enabled = true;
+        }
+        // Deactivating the banner ends this coroutine, so it stays the last step.
+        transform.parent.parent.gameObject.SetActive(false);
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class GearOption : MonoBehaviour
+{
+    public int gearCat;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class LineButton : MonoBehaviour
+{
+    public int gearCat;
+    public int maxLifeLine;
+}

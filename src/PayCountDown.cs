@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PayCountDown : MonoBehaviour
+{
+    public int jewelCost;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ReadyButton : MonoBehaviour
+{
+    public int gearCat;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class RodButton : MonoBehaviour
+{
+    public int gearCat;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SellGarbageButton : MonoBehaviour
+{
+    public int catSlot;
+}
