@@ -60,7 +60,7 @@ public class ChangeLanguage : MonoBehaviour
         }
         else if (EncryptedPlayerPrefs.GetInt("ActualTask") == 3)
         {
-            taskText.Text = LocalizationText.GetText("Mission3-1") + "3" + LocalizationText.GetText("Mission3-2");
+            taskText.Text = LocalizationText.GetText("Mission3-1") + "2" + LocalizationText.GetText("Mission3-2");
         }
         else if (EncryptedPlayerPrefs.GetInt("ActualTask") == 4)
         {
