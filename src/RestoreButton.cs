@@ -28,9 +28,6 @@ public class RestoreButton : MonoBehaviour
     {
         transform.localScale = originalSize;
         GetComponent<AudioFromAnim>().PlayAudioSFX(0, 1f);
-        // This copies coins without checking HasKey; RestoreData then copies them again under a
-        // HasKey guard.
-        EncryptedPlayerPrefs.SetInt("coin_currency_ID", (int)NPBinding.CloudServices.GetLong("coin_currency_ID"));
         // RestoreData ends by loading scene 0, so nothing placed after this call in the handler
         // should be relied on to run.
         RestoreData();
