@@ -62,8 +62,7 @@ namespace UnityEngine
             foreach (var i in invokes.ToList())
             {
                 if (!invokes.Contains(i) || i.next > time || i.owner.destroyed || !i.owner.gameObject.activeInHierarchy) continue;
-                if (i.rate > 0) i.next = Math.Max(i.next + i.rate, time + 1e-9);
-                else invokes.Remove(i);
+                i.next = Math.Max(i.next + i.rate, time + 1e-9);
                 i.owner.Call(i.method);
             }
             foreach (var c in coroutines.ToList())
