@@ -53,12 +53,14 @@ namespace UnityEngine
             deltaTime = dt * Time.timeScale;
             time += deltaTime;
             realtime += dt;
-            foreach (var m in Behaviours.Where(m => m.live && !m.started))
+            // One snapshot: a script created during this frame starts on the next one.
+            var behaviours = Behaviours;
+            foreach (var m in behaviours.Where(m => m.live && !m.started))
             {
                 m.started = true;
                 m.Call("Start");
             }
-            foreach (var m in Behaviours.Where(m => m.live)) m.Call("Update");
+            foreach (var m in behaviours.Where(m => m.live)) m.Call("Update");
             foreach (var i in invokes.ToList())
             {
                 if (!invokes.Contains(i) || i.next > time || i.owner.destroyed || !i.owner.gameObject.activeInHierarchy) continue;
