@@ -33,6 +33,12 @@ public class GameLogic : MonoBehaviour
         {
             EncryptedPlayerPrefs.SetString("FishNumbers", new string('0', 81));
         }
+        // First run: climate 1 (day) or 2 (night), by ChangeClimate's clock rule.
+        if (!EncryptedPlayerPrefs.HasKey("ActualClimate"))
+        {
+            int hour = Int32.Parse(DateTime.Now.ToString("HHmm"));
+            EncryptedPlayerPrefs.SetInt("ActualClimate", hour >= 600 && hour <= 1759 ? 1 : 2);
+        }
     }
 
     void Start()

@@ -404,8 +404,9 @@ public class SecretCodeTests : SceneTest
 public class ClimatePromoRestoreTests : SceneTest
 {
     [Fact]
-    public void AFinishedAdMovesTheClimateByTheDayNightRulesAndClosesTheWeatherBanner()
+    public void AFreshInstallShowsTheDayOrNightClimateAndAFinishedAdMovesItByTheRulesAndClosesTheWeatherBanner()
     {
+        Add<GameLogic>("GameLogic");
         var menu = Make("MainMenu", null, typeof(BoxCollider2D));
         menu.GetComponent<BoxCollider2D>().enabled = false;
         var banner = Make("WeatherBanner", Make("Weather"), typeof(Animator));
@@ -422,17 +423,17 @@ public class ClimatePromoRestoreTests : SceneTest
         change.climateLogic = cancel.climateLogic;
         change.cancelWeather = cancel;
         for (int i = 2; i < 9; i++) Make("Item" + i, banner);
-        EncryptedPlayerPrefs.SetInt("ActualClimate", 1);
         Start();
-        Assert.True(climates.transform.GetChild(0).gameObject.activeSelf);
+        int hour = int.Parse(DateTime.Now.ToString("HHmm"));
+        int first = hour >= 600 && hour <= 1759 ? 0 : 1;
+        Assert.True(climates.transform.GetChild(first).gameObject.activeSelf);
         Assert.Same(change.pixelPerfect, change.GetComponent<SpriteRenderer>().sharedMaterial);
 
         Host.Tap(change.gameObject);
-        int hour = int.Parse(DateTime.Now.ToString("HHmm"));
         int climate = EncryptedPlayerPrefs.GetInt("ActualClimate");
         Assert.Contains(climate, hour >= 600 && hour <= 1759 ? new[] { 3, 5 } : new[] { 4, 6 });
         Assert.True(climates.transform.GetChild(climate - 1).gameObject.activeSelf);
-        Assert.False(climates.transform.GetChild(0).gameObject.activeSelf);
+        Assert.False(climates.transform.GetChild(first).gameObject.activeSelf);
         Assert.False(change.gameObject.activeSelf || banner.transform.GetChild(8).gameObject.activeSelf);
         Host.Run(0.35f);
         Assert.False(banner.transform.parent.gameObject.activeSelf);
