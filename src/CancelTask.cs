@@ -8,6 +8,35 @@ public class CancelTask : MonoBehaviour
 {
     public GameObject mainMenu;
     public Animator fadeTask;
+    public SpriteRenderer storePlusImage;
+
+    Vector3 originalSize;
+
+    void Start()
+    {
+        originalSize = transform.localScale;
+    }
+
+    void Update()
+    {
+        // The back key only counts while the banner is grown, so it is ignored once closing has
+        // begun.
+        if (transform.parent.GetComponent<Animator>().GetBool("Grow") && Input.GetKeyUp(KeyCode.Escape))
+        {
+            StartCoroutine(DeactivateBanner());
+        }
+    }
+
+    void OnMouseDown()
+    {
+        transform.localScale *= .8f;
+    }
+
+    void OnMouseUp()
+    {
+        transform.localScale = originalSize;
+        StartCoroutine(DeactivateBanner());
+    }
 
     public IEnumerator DeactivateBanner()
     {
@@ -17,6 +46,7 @@ public class CancelTask : MonoBehaviour
         }
         fadeTask.SetBool("Fade", false);
         transform.parent.GetComponent<Animator>().SetBool("Grow", false);
+        storePlusImage.enabled = true;
         yield return new WaitForSeconds(0.3f);
         foreach (Collider2D col in mainMenu.GetComponentsInChildren<Collider2D>())
         {

@@ -11,6 +11,34 @@ public class CancelWeather : MonoBehaviour
     public Animator fadeWeather;
     public ClimateLogic climateLogic;
 
+    Vector3 originalSize;
+
+    void Start()
+    {
+        originalSize = transform.localScale;
+    }
+
+    void Update()
+    {
+        // The back key only counts while the banner is grown, so it is ignored once closing has
+        // begun.
+        if (transform.parent.GetComponent<Animator>().GetBool("Grow") && Input.GetKeyUp(KeyCode.Escape))
+        {
+            StartCoroutine(DeactivateBanner());
+        }
+    }
+
+    void OnMouseDown()
+    {
+        transform.localScale *= .8f;
+    }
+
+    void OnMouseUp()
+    {
+        transform.localScale = originalSize;
+        StartCoroutine(DeactivateBanner());
+    }
+
     public IEnumerator DeactivateBanner()
     {
         foreach (Collider2D col in transform.parent.GetComponentsInChildren<Collider2D>())

@@ -30,19 +30,21 @@ public class LanguageWeatherSocialTests : SceneTest
     }
 
     [Fact]
-    public void WeatherButtonResetsTheDailyCatchOnANewDayOnlyAndOpensThePanel()
+    public void WeatherButtonResetsTheDailyCatchOnANewDayOnlyAndOpensThePanelThatItsCloseButtonOrEscapeCloses()
     {
         MainCamera();
         Add<GameLogic>("GameLogic");
         var menu = Make("MainMenu");
         var weather = Button("WeatherButton", menu, typeof(WeatherButton)).GetComponent<WeatherButton>();
         var banner = Make("WeatherBanner", Make("Weather"), typeof(Animator));
-        Make("Close", banner, typeof(CircleCollider2D)).GetComponent<CircleCollider2D>().enabled = false;
+        var cancel = Make("Close", banner, typeof(CircleCollider2D), typeof(CancelWeather)).GetComponent<CancelWeather>();
+        cancel.GetComponent<CircleCollider2D>().enabled = false;
         Make("Change", banner, typeof(BoxCollider2D)).GetComponent<BoxCollider2D>().enabled = false;
         weather.weatherBanner = banner;
         weather.storeButton = Make("Store", null, typeof(BoxCollider2D));
         weather.storeButton.GetComponent<BoxCollider2D>().enabled = false;
-        weather.fadeWeather = Add<Animator>("Fade");
+        weather.fadeWeather = cancel.fadeWeather = Add<Animator>("Fade");
+        cancel.mainMenu = menu;
         string yesterday = DateTime.Now.Date.AddDays(-1).ToString(CultureInfo.InvariantCulture);
         EncryptedPlayerPrefs.SetString("DailyFishesDay", yesterday);
         for (int i = 0; i < 5; i++) EncryptedPlayerPrefs.SetInt("DailyFishes" + i, 4);
@@ -55,6 +57,14 @@ public class LanguageWeatherSocialTests : SceneTest
         Assert.False(Tappable(weather));
         Host.Run(0.35f);
         Assert.True(Tappable(weather.storeButton) && Tappable(banner.transform.GetChild(0).gameObject) && Tappable(banner.transform.GetChild(1).gameObject));
+        foreach (var close in new Action[] { () => Host.Tap(cancel.gameObject), () => Host.Key(KeyCode.Escape) })
+        {
+            close();
+            Host.Run(0.35f);
+            Assert.False(banner.transform.parent.gameObject.activeSelf);
+            Assert.True(Host.Tap(weather.gameObject));
+            Host.Run(0.35f);
+        }
 
         EncryptedPlayerPrefs.SetInt("DailyFishes2", 3);
         GameLogic.Instance.CheckCaughtDaily();

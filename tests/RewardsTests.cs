@@ -241,7 +241,7 @@ public class TaskTests : SceneTest
         task = taskObject.AddComponent<TaskButton>();
         task.mainMenu = menu;
         task.taskBanner = banner;
-        task.plusSprite = Add<SpriteRenderer>("Plus");
+        task.plusSprite = cancel.storePlusImage = Add<SpriteRenderer>("Plus");
         task.coinsImage = Add<Animator>("Coins");
         task.fadeTask = cancel.fadeTask;
         task.collectTask = collect;
@@ -267,6 +267,22 @@ public class TaskTests : SceneTest
         Assert.Equal("Watch ad", BannerText(2));
         Host.Run(0.35f);
         Assert.True(banner.transform.GetChild(0).GetComponent<CircleCollider2D>().enabled);
+    }
+
+    [Fact]
+    public void TheCloseButtonOrEscapeClosesTheBannerAndShowsTheStorePlusAgain()
+    {
+        Start();
+        foreach (var close in new Action[] { () => Host.Tap(banner.transform.GetChild(0).gameObject), () => Host.Key(KeyCode.Escape) })
+        {
+            Host.Tap(task.gameObject);
+            Assert.False(task.plusSprite.enabled);
+            Host.Run(0.35f);
+            close();
+            Host.Run(0.35f);
+            Assert.False(banner.transform.parent.gameObject.activeSelf);
+            Assert.True(Tappable(task) && task.plusSprite.enabled);
+        }
     }
 
     [Fact]
