@@ -64,9 +64,10 @@ public class ArrowsFishDescription : MonoBehaviour
             commonFishesButtons.transform.GetChild(currentFish % 15).GetChild(1).GetChild(ArrowsFishCollection.pagesSection).localScale = new Vector3(0.8f, 0.8f, 1f);
             commonFishesButtons.transform.GetChild(currentFish % 15).GetChild(1).GetChild(ArrowsFishCollection.pagesSection).localPosition = new Vector3(0f, 0f, 0f);
 
-            foreach (SpriteRenderer s in commonFishesButtons.transform.GetChild(currentFish % 15).GetChild(1).GetChild(ArrowsFishCollection.pagesSection).GetComponentsInChildren<SpriteRenderer>())
+            foreach (SpriteRenderer s in commonFishesButtons.transform.GetChild(currentFish % 15).GetChild(1).GetChild(ArrowsFishCollection.pagesSection).GetComponentsInChildren<SpriteRenderer>(true))
             {
-                // Undoes the +12 sorting raise given when the puppet was shown in the description.
+                // Undoes the +12 sorting raise given when the puppet was shown in the description;
+                // the puppet is hidden by now, so inactive sprites are included.
                 s.sortingOrder -= 12;
             }
         }
@@ -81,7 +82,7 @@ public class ArrowsFishDescription : MonoBehaviour
             legendaryFishesButtons.transform.GetChild(currentFish - 75).GetChild(1).GetChild(0).localScale = new Vector3(0.7f, 0.7f, 1f);
             legendaryFishesButtons.transform.GetChild(currentFish - 75).GetChild(1).GetChild(0).localPosition = new Vector3(0f, 0f, 0f);
 
-            foreach (SpriteRenderer s in legendaryFishesButtons.transform.GetChild(currentFish % 15).GetChild(1).GetChild(0).GetComponentsInChildren<SpriteRenderer>())
+            foreach (SpriteRenderer s in legendaryFishesButtons.transform.GetChild(currentFish % 15).GetChild(1).GetChild(0).GetComponentsInChildren<SpriteRenderer>(true))
             {
                 s.sortingOrder -= 12;
             }

@@ -11,7 +11,8 @@ public class LegendaryBehaviour : MonoBehaviour
     public Animator jewelCoinCount;
 
     /// <summary>
-    /// Shared slot pool: each enabled fish removes its slot so two fish never share one.
+    /// Shared slot pool: each enabled fish removes its slot and gives it back when disabled, so two
+    /// fish never share one.
     /// </summary>
     static List<Vector3> randomPositions = new List<Vector3>
     {
@@ -23,6 +24,8 @@ public class LegendaryBehaviour : MonoBehaviour
         new Vector3(7.5f,-22.3f,0)
     };
 
+    private Vector3 slot;
+    private IEnumerator bubblesOff;
     private float startYPosition;
     private float randomStart;
 
@@ -30,7 +33,7 @@ public class LegendaryBehaviour : MonoBehaviour
     {
 		EasyTouch.On_TouchStart += On_TouchStart;
 
-        // Refills the pool once all six slots are taken; slots are never returned on disable.
+        // Refills the pool once all six slots are taken.
         if (randomPositions.Count == 0)
         {
             randomPositions = new List<Vector3>
@@ -48,7 +51,7 @@ public class LegendaryBehaviour : MonoBehaviour
 
         int randomIndex = Random.Range(0, randomPositions.Count);
 
-        transform.localPosition = randomPositions[randomIndex];
+        slot = transform.localPosition = randomPositions[randomIndex];
         randomPositions.RemoveAt(randomIndex);
 
         // Faces the fish by the sign of x, mirroring fish on the left half.
@@ -87,8 +90,9 @@ public class LegendaryBehaviour : MonoBehaviour
             emi.rateOverTime = 10f;
             // Any pending call that turns the bubbles off is stopped so a fresh tap keeps them
             // running for a full 0.5 seconds.
-            StopCoroutine(BubbleParticlesOff());
-            StartCoroutine(BubbleParticlesOff());
+            if (bubblesOff != null) StopCoroutine(bubblesOff);
+            bubblesOff = BubbleParticlesOff();
+            StartCoroutine(bubblesOff);
             // Out of 0 to 99: 0 gives one jewel (1%), 1 to 26 give 1 to 3 coins (26%), the rest
             // give nothing.
             int random = Random.Range(0, 100);
@@ -117,6 +121,7 @@ public class LegendaryBehaviour : MonoBehaviour
 		// Unsubscribed on disable and destroy so the static event never calls a disabled or
 		// destroyed fish.
 		EasyTouch.On_TouchStart -= On_TouchStart;
+        randomPositions.Add(slot);
     }
 
 	void OnDestroy()

@@ -682,6 +682,8 @@ public class MiniGame1 : MonoBehaviour
             NPBinding.NotificationService.CancelLocalNotification(EncryptedPlayerPrefs.GetString("notif" + catSlot));
             EncryptedPlayerPrefs.DeleteKey("notif" + catSlot);
             CancelInvoke("MoveFish");
+            // This slot's catch is lost, so it does not keep the badge alive in the scan below.
+            EncryptedPlayerPrefs.DeleteKey("PossibleCaptureFish" + catSlot);
             if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
             {
                 bool deleteBadge = false;

@@ -18,6 +18,12 @@ public class AquariumEffectsTests : SceneTest
             fish[i].jewelCoinCount = Add<Animator>("JewelCoinCount");
         }
         Start();
+        for (int entry = 0; entry < 4; entry++)
+        {
+            foreach (var f in fish.Take(4)) f.gameObject.SetActive(true);
+            Assert.Equal(4, fish.Take(4).Select(f => f.transform.localPosition).Distinct().Count());
+            foreach (var f in fish.Take(4)) f.gameObject.SetActive(false);
+        }
         var slots = new List<Vector3>();
         foreach (var f in fish)
         {
@@ -48,7 +54,11 @@ public class AquariumEffectsTests : SceneTest
         Assert.Equal(10f, touched.GetComponent<ParticleSystem>().emission.rateOverTime);
         Assert.InRange(Coins, touches / 10, touches * 3 / 2);
         Assert.True(fish[0].jewelCoinCount.GetBool("Enter"));
-        Host.Run(0.55f);
+        Host.Run(0.4f);
+        EasyTouch.Touch(0, at);
+        Host.Run(0.15f);
+        Assert.Equal(10f, touched.GetComponent<ParticleSystem>().emission.rateOverTime);
+        Host.Run(0.4f);
         Assert.Equal(0f, touched.GetComponent<ParticleSystem>().emission.rateOverTime);
     }
 

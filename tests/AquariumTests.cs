@@ -235,6 +235,7 @@ public class AquariumTests : SceneTest
         Assert.False(Shown(Step(0).gameObject));
         Assert.True(Shown(Step(1).gameObject));
         Assert.Equal(0, ArrowsFishCollection.pagesSection);
+        Assert.All(commons.GetComponentsInChildren<SpriteRenderer>(true).Concat(legends.GetComponentsInChildren<SpriteRenderer>(true)), s => Assert.Equal(0, s.sortingOrder));
     }
 
     [Fact]

@@ -149,6 +149,19 @@ public class MiniGameTests : FishingScene
     }
 
     [Fact]
+    public void TheFishEscapingWithHeartsLeftLosesTheLineAndClearsTheBadgeWhenNoSlotHoldsACatch()
+    {
+        EnterMiniGame(2, 3);
+        NPBinding.Utility.badgeNumber = 1;
+        for (int i = 0; i < 3000 && X < 9.52f; i++) Host.Frame();
+        Assert.Equal(0, NPBinding.Utility.badgeNumber);
+        Assert.False(EncryptedPlayerPrefs.HasKey("IdleTime1") || EncryptedPlayerPrefs.HasKey("PossibleCaptureFish1"));
+        Assert.Equal(0, EncryptedPlayerPrefs.GetInt("Slot1LineLife1"));
+        Host.Run(4.5f);
+        Assert.True(menu.activeSelf);
+    }
+
+    [Fact]
     public void FishAnimationEventsMoveTheLineToTheMouthOrTheSplashAndHideTheArrow()
     {
         EnterMiniGame(1, 3);
