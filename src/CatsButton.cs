@@ -361,7 +361,7 @@ public class CatsButton : MonoBehaviour
             actualTime = DateTime.Now;
             // The end time is saved right away, so a restart or resume finds the running cast
             // through the key check.
-            EncryptedPlayerPrefs.SetString("IdleTime" + this.catNumber, endTime.ToString());
+            EncryptedPlayerPrefs.SetString("IdleTime" + this.catNumber, endTime.ToString(CultureInfo.InvariantCulture));
             phase = 2;
             arrowPuppet.SetActive(false);
             // Truncated to whole seconds. This is the value the countdown and notification use.
@@ -618,7 +618,7 @@ public class CatsButton : MonoBehaviour
         timerBallon.transform.GetChild(0).GetChild(0).GetComponent<EasyFontTextMesh>().Text = timeString;
         // The stored end time also moves back one second, so the saved wait matches what was paid
         // for.
-        EncryptedPlayerPrefs.SetString("IdleTime" + this.catNumber, DateTime.Parse(EncryptedPlayerPrefs.GetString("IdleTime" + catNumber)).AddSeconds(-1).ToString());
+        EncryptedPlayerPrefs.SetString("IdleTime" + this.catNumber, DateTime.Parse(EncryptedPlayerPrefs.GetString("IdleTime" + catNumber), CultureInfo.InvariantCulture).AddSeconds(-1).ToString(CultureInfo.InvariantCulture));
         if (timeLeft <= 3600 && timeLeft >= 2100)
         {
             paymentTag.transform.GetChild(0).GetChild(0).GetComponent<EasyFontTextMesh>().Text = "3";
@@ -693,7 +693,7 @@ public class CatsButton : MonoBehaviour
             }
             // The current time is stored as the end time, so after a reload the slot comes back
             // already caught.
-            EncryptedPlayerPrefs.SetString("IdleTime" + catNumber, DateTime.Now.ToString());
+            EncryptedPlayerPrefs.SetString("IdleTime" + catNumber, DateTime.Now.ToString(CultureInfo.InvariantCulture));
             catSlot.transform.GetChild(2).GetChild(0).GetComponent<Animator>().SetBool("Equipped", false);
             catSlot.transform.GetChild(2).GetChild(0).GetComponent<Animator>().SetBool("Caught", true);
         }
@@ -989,7 +989,7 @@ public class CatsButton : MonoBehaviour
             BGMainMenu.GetChild(8).localPosition = new Vector3(-6.247f, -4.06f, 0f);
             BGMainMenu.GetChild(14).localPosition = new Vector3(7.59f, -.94f, 0f);
         }
-        else if (Camera.main.aspect >= 2f)
+        else if (Camera.main.aspect >= 2f && !(Camera.main.aspect >= 2.05f && Camera.main.aspect <= 2.06f) && !SystemInfo.deviceModel.Contains("iPhone10"))
         {
 
             //v10 Celular 18:9

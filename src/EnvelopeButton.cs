@@ -24,6 +24,8 @@ public class EnvelopeButton : MonoBehaviour {
             }
             if(banner == 0)
                 GetComponent<BoxCollider2D>().enabled = true;
+            else
+                GetComponent<BoxCollider2D>().enabled = false;
         }else{
             transform.parent.gameObject.SetActive(false);
         }

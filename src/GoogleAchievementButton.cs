@@ -112,8 +112,8 @@ public class GoogleAchievementButton : MonoBehaviour
             else
             {
 
-                // Authenticate answers through its callback, while the report and the achievements
-                // screen below are called straight after it.
+                // Authenticate answers through its callback; the report and the achievements
+                // screen follow only a successful sign-in.
                 NPBinding.GameServices.LocalUser.Authenticate((bool _success, string _error) =>
                 {
                     if (_success)
@@ -123,16 +123,16 @@ public class GoogleAchievementButton : MonoBehaviour
                         PlayerPrefs.SetInt("GoogleConnect", 1);
                         Debug.Log("Sign-In Successfully");
                         Debug.Log("Local User Details : " + NPBinding.GameServices.LocalUser);
+                        AchievementVerification();
+                        NPBinding.GameServices.ShowAchievementsUI((string _error2) =>
+                        {
+                            Debug.Log("Achievements view dismissed.");
+                        });
                     }
                     else
                     {
                         Debug.Log("Sign-In Failed with error " + _error);
                     }
-                });
-                AchievementVerification();
-                NPBinding.GameServices.ShowAchievementsUI((string _error2) =>
-                {
-                    Debug.Log("Achievements view dismissed.");
                 });
             }
         }

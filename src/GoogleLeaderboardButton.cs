@@ -40,8 +40,7 @@ public class GoogleLeaderboardButton : MonoBehaviour
             else
             {
 
-                // The leaderboard call below does not wait for this callback and runs straight
-                // after Authenticate is called.
+                // The leaderboard opens from this callback, once the sign-in has succeeded.
                 NPBinding.GameServices.LocalUser.Authenticate((bool _success, string _error) =>
                 {
                     if (_success)
@@ -50,15 +49,15 @@ public class GoogleLeaderboardButton : MonoBehaviour
                         PlayerPrefs.SetInt("GoogleConnect", 1);
                         Debug.Log("Sign-In Successfully");
                         Debug.Log("Local User Details : " + NPBinding.GameServices.LocalUser);
+                        NPBinding.GameServices.ShowLeaderboardUIWithGlobalID("Captured Fishes", eLeaderboardTimeScope.ALL_TIME, (string _error2) =>
+                        {
+                            Debug.Log("Leaderboard view dismissed.");
+                        });
                     }
                     else
                     {
                         Debug.Log("Sign-In Failed with error " + _error);
                     }
-                });
-                NPBinding.GameServices.ShowLeaderboardUIWithGlobalID("Captured Fishes", eLeaderboardTimeScope.ALL_TIME, (string _error2) =>
-                {
-                    Debug.Log("Leaderboard view dismissed.");
                 });
             }
         }

@@ -615,8 +615,8 @@ public class MiniGame1 : MonoBehaviour
         EncryptedPlayerPrefs.SetInt("Slot" + catSlot + "LineLife" + (EncryptedPlayerPrefs.GetInt("SlotSelectedLine" + catSlot)), 0);
         EncryptedPlayerPrefs.SetInt("SlotSelectedLine" + catSlot, 0);
         EncryptedPlayerPrefs.DeleteKey("IdleTime" + catSlot);
-        // This starts at index lineHealth and includes 0, so lineHealth + 1 hearts are tinted.
-        for (int i = lineHealth; i >= 0; i--)
+        // The hearts still left, indices lineHealth - 1 down to 0, are tinted.
+        for (int i = lineHealth - 1; i >= 0; i--)
         {
             yield return new WaitForSecondsRealtime(0.1f);
             heartsMiniGame.transform.GetChild(i).GetComponent<SpriteRenderer>().color = new Color(0, 0.6156863f, 0.78039217f);

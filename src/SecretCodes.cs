@@ -167,8 +167,9 @@ public class SecretCodes : MonoBehaviour
                     Debug.Log("Fail to report progress");
             });
         }
-        // Code 7 has no wait before this line, so its placeholder is cleared at once; the other
-        // codes keep the smiley for one second.
+        // Code 7 has no wait before this line, so its field and placeholder are cleared at once;
+        // the other codes keep the smiley for one second.
+        codeText.text = string.Empty;
         placeholder.text = string.Empty;
     }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -25,6 +26,13 @@ public class CatSlotTests : FishingScene
 
     [Fact]
     public void ANewCastSavesItsEndSchedulesOneNotificationCountsDownAndEndsCaught()
+    {
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("fr-FR");
+        try { ANewCastUnderTheDevicesCulture(); } finally { CultureInfo.CurrentCulture = culture; }
+    }
+
+    void ANewCastUnderTheDevicesCulture()
     {
         Start();
         cats[0].ActivateIdle();

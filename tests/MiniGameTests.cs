@@ -91,7 +91,9 @@ public class MiniGameTests : FishingScene
     [Fact]
     public void ATapPullsByTheDifficultysShareAndTheFishDriftsAwayOnlyAfterTheTutorial()
     {
+        root.transform.GetChild(0).GetComponent<Camera>().aspect = 2.055f;
         EnterMiniGame(2, 3);
+        Assert.Equal(new Vector3(6.11f, -.84f, 0f), cats[0].BGMainMenu.GetChild(1).localPosition);
         Assert.Equal(new[] { true, true, true, false }, new[] { 0, 1, 2, 3 }.Select(i => hearts.transform.GetChild(i).gameObject.activeSelf));
         float before = X;
         TapWater();
@@ -151,7 +153,8 @@ public class MiniGameTests : FishingScene
     [Fact]
     public void TheFishEscapingWithHeartsLeftLosesTheLineAndClearsTheBadgeWhenNoSlotHoldsACatch()
     {
-        EnterMiniGame(2, 3);
+        cats[0].lineSelectedButton[0].maxLifeLine = 5;
+        EnterMiniGame(2, 5);
         NPBinding.Utility.badgeNumber = 1;
         for (int i = 0; i < 3000 && X < 9.52f; i++) Host.Frame();
         Assert.Equal(0, NPBinding.Utility.badgeNumber);

@@ -46,6 +46,12 @@ public class ServicesTests : SceneTest
         Assert.Same(connect.blackWhite, Look);
         Assert.Equal(0, PlayerPrefs.GetInt("GoogleConnect"));
         Assert.True(PlayerPrefs.HasKey("GoogleConnect"));
+
+        EncryptedPlayerPrefs.SetInt("Tutorial", 9);
+        Host.Tap(achievements);
+        Host.Tap(leaderboard);
+        Assert.Empty(NPBinding.GameServices.progress);
+        Assert.Empty(NPBinding.GameServices.screensShown);
     }
 
     [Fact]
