@@ -98,30 +98,30 @@ public class ArrowsFishDescription : MonoBehaviour
 
         if (leftRight == false)
         {
-            // lop counts caught fish found before the current one, stopping at 2: 1 means the new
-            // fish is the first caught one, so this arrow hides itself.
-            int lop = 0;
+            // caughtFound counts caught fish found before the current one, stopping at 2: 1 means
+            // the new fish is the first caught one, so this arrow hides itself.
+            int caughtFound = 0;
 
-            // The loop runs all the way down, so once lop is 1 currentFish keeps the nearest
-            // caught fish below the old one; it is unchanged if there is none.
+            // The loop runs all the way down, so once caughtFound is 1 currentFish keeps the
+            // nearest caught fish below the old one; it is unchanged if there is none.
             for (int i = currentFish - 1; i >= 0; i--)
             {
                 if (ch[i] != '0')
                 {
-                    if (lop == 0)
+                    if (caughtFound == 0)
                     {
                         currentFish = i;
 
-                        lop = 1;
+                        caughtFound = 1;
                     }
-                    else if (lop == 1)
+                    else if (caughtFound == 1)
                     {
-                        lop = 2;
+                        caughtFound = 2;
                     }
                 }
             }
 
-            if (lop == 1)
+            if (caughtFound == 1)
             {
                 GetComponent<BoxCollider2D>().enabled = false;
                 GetComponent<SpriteRenderer>().enabled = false;
@@ -138,28 +138,28 @@ public class ArrowsFishDescription : MonoBehaviour
         }
         else
         {
-            int lop = 0;
+            int caughtFound = 0;
 
-            // Same search upwards: currentFish moves to the nearest caught fish above, and lop 1
-            // means it is the last caught one.
+            // Same search upwards: currentFish moves to the nearest caught fish above, and
+            // caughtFound 1 means it is the last caught one.
             for (int i = currentFish + 1; i < ch.Length; i++)
             {
                 if (ch[i] != '0')
                 {
-                    if (lop == 0)
+                    if (caughtFound == 0)
                     {
                         currentFish = i;
 
-                        lop = 1;
+                        caughtFound = 1;
                     }
-                    else if (lop == 1)
+                    else if (caughtFound == 1)
                     {
-                        lop = 2;
+                        caughtFound = 2;
                     }
                 }
             }
 
-            if (lop == 1)
+            if (caughtFound == 1)
             {
                 GetComponent<BoxCollider2D>().enabled = false;
                 GetComponent<SpriteRenderer>().enabled = false;

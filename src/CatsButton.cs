@@ -920,7 +920,7 @@ public class CatsButton : MonoBehaviour
         {
             // The repeating calls of all three slot buttons are stopped. Those buttons are found
             // as child 0 of each of the first three children of this button's grandparent.
-            base.transform.parent.parent.GetChild(i).GetChild(0).GetComponent<CatsButton>().CancelInvoke();
+            transform.parent.parent.GetChild(i).GetChild(0).GetComponent<CatsButton>().CancelInvoke();
         }
         foreach (Collider2D coll in mainMenu.GetComponentsInChildren<Collider2D>())
         {
@@ -1245,7 +1245,7 @@ public class CatsButton : MonoBehaviour
                         // minigame loads.
                         for (var i = 0; i < 3; i++)
                         {
-                            base.transform.parent.parent.GetChild(i).GetChild(0).GetComponent<BoxCollider2D>().enabled = false;
+                            transform.parent.parent.GetChild(i).GetChild(0).GetComponent<BoxCollider2D>().enabled = false;
                         }
                         if (EncryptedPlayerPrefs.GetInt("Tutorial") != 9)
                         {

@@ -12,41 +12,41 @@ public class FishEvents : MonoBehaviour
 	{
 		// The first child is reset to full opacity with its animator stopped, so a reused fish
 		// does not come back faded.
-		Color color = base.transform.GetChild(0).GetComponent<SpriteRenderer>().color;
+		Color color = transform.GetChild(0).GetComponent<SpriteRenderer>().color;
 		color.a = 1f;
-		base.transform.GetChild(0).GetComponent<Animator>().enabled = false;
-		base.transform.GetChild(0).GetComponent<SpriteRenderer>().color = color;
+		transform.GetChild(0).GetComponent<Animator>().enabled = false;
+		transform.GetChild(0).GetComponent<SpriteRenderer>().color = color;
 	}
 
 	private void JumpStarted()
 	{
-		base.transform.parent.GetComponent<MiniGame1>().JumpStarted();
+		transform.parent.GetComponent<MiniGame1>().JumpStarted();
 	}
 
 	private void DissapearArrow()
 	{
-		base.transform.parent.GetComponent<MiniGame1>().DissappearArrow();
+		transform.parent.GetComponent<MiniGame1>().DissappearArrow();
 	}
 
 	private void JumpEnded()
 	{
-		base.transform.parent.GetComponent<MiniGame1>().JumpEnded();
+		transform.parent.GetComponent<MiniGame1>().JumpEnded();
 	}
 
 	private void LineToMouth()
 	{
 		// The line attaches to the first child named with "Mouth" or exactly "extraPart0"; if
 		// neither exists the bait stays unchanged.
-		for (int i = 0; i < base.transform.GetChild(3).GetChild(0).childCount; i++)
+		for (int i = 0; i < transform.GetChild(3).GetChild(0).childCount; i++)
 		{
-			if (base.transform.GetChild(3).GetChild(0).GetChild(i).name.Contains("Mouth"))
+			if (transform.GetChild(3).GetChild(0).GetChild(i).name.Contains("Mouth"))
 			{
-				line.bait = base.transform.GetChild(3).GetChild(0).GetChild(i);
+				line.bait = transform.GetChild(3).GetChild(0).GetChild(i);
 				break;
 			}
-			if (base.transform.GetChild(3).GetChild(0).GetChild(i).name == "extraPart0")
+			if (transform.GetChild(3).GetChild(0).GetChild(i).name == "extraPart0")
 			{
-				line.bait = base.transform.GetChild(3).GetChild(0).GetChild(i);
+				line.bait = transform.GetChild(3).GetChild(0).GetChild(i);
 				break;
 			}
 		}
@@ -54,6 +54,6 @@ public class FishEvents : MonoBehaviour
 
 	private void LineToSplash()
 	{
-		line.bait = base.transform.GetChild(2);
+		line.bait = transform.GetChild(2);
 	}
 }

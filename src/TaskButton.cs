@@ -36,21 +36,21 @@ public class TaskButton : MonoBehaviour
 		// collected.
 		if (EncryptedPlayerPrefs.GetInt("Steps") == 0)
 		{
-			base.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = true;
-			base.transform.GetChild(1).GetComponent<EasyFontTextMesh>().Text = LocalizationText.GetText("TaskComplete");
+			transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = true;
+			transform.GetChild(1).GetComponent<EasyFontTextMesh>().Text = LocalizationText.GetText("TaskComplete");
 		}
 		else
 		{
-			base.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
+			transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
 			// Text is built as "MissionN-1" + remaining steps + "MissionN-2", e.g. mission 2 with
 			// 40 left gives the two localized halves around "40".
-			base.transform.GetChild(1).GetComponent<EasyFontTextMesh>().Text = LocalizationText.GetText("Mission" + EncryptedPlayerPrefs.GetInt("ActualTask") + "-1") + EncryptedPlayerPrefs.GetInt("Steps") + LocalizationText.GetText("Mission" + EncryptedPlayerPrefs.GetInt("ActualTask") + "-2");
+			transform.GetChild(1).GetComponent<EasyFontTextMesh>().Text = LocalizationText.GetText("Mission" + EncryptedPlayerPrefs.GetInt("ActualTask") + "-1") + EncryptedPlayerPrefs.GetInt("Steps") + LocalizationText.GetText("Mission" + EncryptedPlayerPrefs.GetInt("ActualTask") + "-2");
 		}
 	}
 
 	private void Start()
 	{
-		originalSize = base.transform.localScale;
+		originalSize = transform.localScale;
 	}
 
 	/// <summary>
@@ -75,7 +75,7 @@ public class TaskButton : MonoBehaviour
 		{
 			EncryptedPlayerPrefs.SetInt("Steps", 500);
 		}
-		base.transform.GetChild(1).GetComponent<EasyFontTextMesh>().Text = LocalizationText.GetText("Mission" + EncryptedPlayerPrefs.GetInt("ActualTask") + "-1") + EncryptedPlayerPrefs.GetInt("Steps") + LocalizationText.GetText("Mission" + EncryptedPlayerPrefs.GetInt("ActualTask") + "-2");
+		transform.GetChild(1).GetComponent<EasyFontTextMesh>().Text = LocalizationText.GetText("Mission" + EncryptedPlayerPrefs.GetInt("ActualTask") + "-1") + EncryptedPlayerPrefs.GetInt("Steps") + LocalizationText.GetText("Mission" + EncryptedPlayerPrefs.GetInt("ActualTask") + "-2");
 	}
 
 	private void AssignPrize()
@@ -88,17 +88,16 @@ public class TaskButton : MonoBehaviour
 	private System.Collections.IEnumerator ActivateBanner()
 	{
 		// Menu colliders are turned off so taps cannot reach the menu behind the banner.
-		Collider2D[] componentsInChildren = mainMenu.GetComponentsInChildren<Collider2D>();
-		foreach (Collider2D collider2D in componentsInChildren)
+		foreach (Collider2D collider2D in mainMenu.GetComponentsInChildren<Collider2D>())
 		{
 			collider2D.enabled = false;
 		}
 		plusSprite.enabled = false;
-		taskBanner.transform.parent.gameObject.SetActive(value: true);
+		taskBanner.transform.parent.gameObject.SetActive(true);
 		AssignPrize();
-		fadeTask.SetBool("Fade", value: true);
+		fadeTask.SetBool("Fade", true);
 		coinsImage.enabled = true;
-		taskBanner.GetComponent<Animator>().SetBool("Grow", value: true);
+		taskBanner.GetComponent<Animator>().SetBool("Grow", true);
 		// When complete, the banner shows the full target count as fixed text; these literals must
 		// match the values set in AssignSteps.
 		if (EncryptedPlayerPrefs.GetInt("Steps") == 0)
@@ -147,12 +146,12 @@ public class TaskButton : MonoBehaviour
 
 	private void OnMouseDown()
 	{
-		base.transform.localScale *= 0.8f;
+		transform.localScale *= 0.8f;
 	}
 
 	private void OnMouseUp()
 	{
-		base.transform.localScale = originalSize;
+		transform.localScale = originalSize;
 		GetComponent<AudioFromAnim>().PlayAudioSFX(0, 1f);
 		StartCoroutine(ActivateBanner());
 	}

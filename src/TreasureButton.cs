@@ -47,27 +47,27 @@ public class TreasureButton : MonoBehaviour
 			if (Advertisement.IsReady("rewardedVideo"))
 			{
 				GetComponent<SpriteRenderer>().material = pixelPerfect;
-				base.transform.GetChild(0).GetComponent<SpriteRenderer>().material = pixelPerfect;
-				base.transform.GetChild(1).GetComponent<EasyFontTextMesh>().OutlineColor = new Color(0f / 255f, 174f / 255f, 205f / 255f, 1f);
-				base.transform.GetChild(2).GetChild(1).GetComponent<SpriteRenderer>().material = pixelPerfect;
-				base.transform.GetChild(2).GetChild(2).GetComponent<SpriteRenderer>().material = pixelPerfect;
-				base.transform.GetChild(2).GetChild(3).GetComponent<SpriteRenderer>().material = pixelPerfect;
+				transform.GetChild(0).GetComponent<SpriteRenderer>().material = pixelPerfect;
+				transform.GetChild(1).GetComponent<EasyFontTextMesh>().OutlineColor = new Color(0f / 255f, 174f / 255f, 205f / 255f, 1f);
+				transform.GetChild(2).GetChild(1).GetComponent<SpriteRenderer>().material = pixelPerfect;
+				transform.GetChild(2).GetChild(2).GetComponent<SpriteRenderer>().material = pixelPerfect;
+				transform.GetChild(2).GetChild(3).GetComponent<SpriteRenderer>().material = pixelPerfect;
 			}
 			else
 			{
 				GetComponent<SpriteRenderer>().material = blackWhite;
-				base.transform.GetChild(0).GetComponent<SpriteRenderer>().material = blackWhite;
-				base.transform.GetChild(1).GetComponent<EasyFontTextMesh>().OutlineColor = new Color(97f / 255f, 97f / 255f, 97f / 255f, 1f);
-				base.transform.GetChild(2).GetChild(1).GetComponent<SpriteRenderer>().material = blackWhite;
-				base.transform.GetChild(2).GetChild(2).GetComponent<SpriteRenderer>().material = blackWhite;
-				base.transform.GetChild(2).GetChild(3).GetComponent<SpriteRenderer>().material = blackWhite;
+				transform.GetChild(0).GetComponent<SpriteRenderer>().material = blackWhite;
+				transform.GetChild(1).GetComponent<EasyFontTextMesh>().OutlineColor = new Color(97f / 255f, 97f / 255f, 97f / 255f, 1f);
+				transform.GetChild(2).GetChild(1).GetComponent<SpriteRenderer>().material = blackWhite;
+				transform.GetChild(2).GetChild(2).GetComponent<SpriteRenderer>().material = blackWhite;
+				transform.GetChild(2).GetChild(3).GetComponent<SpriteRenderer>().material = blackWhite;
 			}
 		}
 	}
 
 	private void Start()
 	{
-		originalSize = base.transform.localScale;
+		originalSize = transform.localScale;
 	}
 
 	public void ShowRewardedAd()
@@ -108,7 +108,7 @@ public class TreasureButton : MonoBehaviour
 			{
 				// The ad reward is 1.5 times the roll made in OnMouseUp, truncated, e.g. 25
 				// becomes 37.
-				random = (int)((float)random * 1.5f);
+				random = (int)(random * 1.5f);
 				Debug.Log("Se le da " + random + " monedas");
 				CoinParticle.CallNonStaticEmission(10, 1);
 				EncryptedPlayerPrefs.SetInt("DailyCharge", 1);
@@ -131,41 +131,39 @@ public class TreasureButton : MonoBehaviour
 	private System.Collections.IEnumerator DeactivateBanner()
 	{
 		// Banner colliders go off first so a second tap cannot claim again during the 0.3 s close.
-		Collider2D[] componentsInChildren = base.transform.parent.GetComponentsInChildren<Collider2D>();
-		foreach (Collider2D collider2D in componentsInChildren)
+		foreach (Collider2D collider2D in transform.parent.GetComponentsInChildren<Collider2D>())
 		{
 			collider2D.enabled = false;
 		}
 		storePlusImage.enabled = true;
-		fadeDailyReward.SetBool("Fade", value: false);
+		fadeDailyReward.SetBool("Fade", false);
 		dailyRewardButton.GetComponent<SpriteRenderer>().enabled = false;
 		dailyRewardButton.GetComponent<CircleCollider2D>().enabled = false;
-		dailyRewardButton.gameObject.SetActive(value: false);
+		dailyRewardButton.gameObject.SetActive(false);
 		GetComponent<AudioFromAnim>().PlayAudioSFX2(0, 1f);
-		base.transform.parent.GetComponent<Animator>().SetBool("Grow", value: false);
+		transform.parent.GetComponent<Animator>().SetBool("Grow", false);
 		yield return new WaitForSeconds(0.3f);
-		Collider2D[] componentsInChildren2 = mainMenu.GetComponentsInChildren<Collider2D>();
-		foreach (Collider2D collider2D2 in componentsInChildren2)
+		foreach (Collider2D collider2D in mainMenu.GetComponentsInChildren<Collider2D>())
 		{
-			collider2D2.enabled = true;
+			collider2D.enabled = true;
 		}
 		dailyRewardButton.GetComponent<CircleCollider2D>().enabled = false;
-		base.transform.parent.parent.gameObject.SetActive(value: false);
+		transform.parent.parent.gameObject.SetActive(false);
 	}
 
 	private void OnMouseDown()
 	{
 		// The idle animation is paused while pressed so it does not override the shrink scale.
 		GetComponent<Animator>().enabled = false;
-		base.transform.localScale *= 0.8f;
+		transform.localScale *= 0.8f;
 	}
 
 	private void OnMouseUp()
 	{
-		base.transform.localScale = originalSize;
+		transform.localScale = originalSize;
 		GetComponent<Animator>().enabled = true;
 		// Particles start from the chest's first child.
-		CoinParticle.particlePosition = base.transform.GetChild(0).position;
+		CoinParticle.particlePosition = transform.GetChild(0).position;
 		// Every fifth claim gives gems instead of coins: 3 for chest 1, 6 for chest 3, and the ad
 		// chest goes through the ad.
 		if (EncryptedPlayerPrefs.GetInt("DailyRewards") == 4)
@@ -195,11 +193,9 @@ public class TreasureButton : MonoBehaviour
 			}
 			return;
 		}
-		int num = treasureMinGive[EncryptedPlayerPrefs.GetInt("DailyRewards")];
-		int num2 = treasureMaxGive[EncryptedPlayerPrefs.GetInt("DailyRewards")];
 		// Random.Range with ints excludes the maximum, so the roll is from min up to max minus
 		// one.
-		random = UnityEngine.Random.Range(num, num2);
+		random = UnityEngine.Random.Range(treasureMinGive[EncryptedPlayerPrefs.GetInt("DailyRewards")], treasureMaxGive[EncryptedPlayerPrefs.GetInt("DailyRewards")]);
 		if (treasureNumber == 1)
 		{
 			CoinParticle.CallNonStaticEmission(10, 1);

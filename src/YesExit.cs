@@ -6,17 +6,17 @@ public class YesExit : MonoBehaviour
 
 	private void Start()
 	{
-		originalSize = base.transform.localScale;
+		originalSize = transform.localScale;
 	}
 
 	private void OnMouseDown()
 	{
-		base.transform.localScale *= 0.9f;
+		transform.localScale *= 0.9f;
 	}
 
 	private void OnMouseUp()
 	{
-		base.transform.localScale = originalSize;
+		transform.localScale = originalSize;
 		GetComponent<AudioFromAnim>().PlayAudioSFX(0, 1f);
 		// The click sound may be cut short, since the app quits at once; Application.Quit does
 		// nothing in the editor.
